@@ -1,0 +1,14 @@
+import { spawn } from "node:child_process";
+import { readFileSync } from "node:fs";
+import { resolve } from "node:path";
+
+// Opens the page that desktop-package.json names in the system's browser.
+const page = resolve(JSON.parse(readFileSync("desktop-package.json", "utf8")).main);
+const opener = process.platform === "win32"
+  ? spawn("cmd", ["/c", "start", "", page], { stdio: "inherit" })
+  : spawn("xdg-open", [page], { stdio: "inherit" });
+opener.on("error", (error) => {
+  process.stderr.write(error.message + "\n");
+  process.exit(1);
+});
+opener.on("exit", (code) => process.exit(code ?? 1));
