@@ -21,9 +21,7 @@ internal static class SynorexLauncher {
       if (!File.Exists(node)) {
         node = null;
         string environmentPath = Environment.GetEnvironmentVariable("PATH") ?? "";
-        // Empty PATH entries are kept, so Path.Combine yields a bare "node.exe", which resolves
-        // against the current directory.
-        foreach (string pathEntry in environmentPath.Split(';')) {
+        foreach (string pathEntry in environmentPath.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) {
           string candidate = Path.Combine(pathEntry.Trim('"'), "node.exe");
           if (File.Exists(candidate)) {
             node = candidate;
