@@ -23,7 +23,7 @@ internal static class SynorexLauncher {
         string environmentPath = Environment.GetEnvironmentVariable("PATH") ?? "";
         foreach (string pathEntry in environmentPath.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) {
           string candidate = Path.Combine(pathEntry.Trim('"'), "node.exe");
-          if (File.Exists(candidate)) {
+          if (pathEntry.Trim('"').Length > 0 && File.Exists(candidate)) {
             node = candidate;
             break;
           }

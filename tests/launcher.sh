@@ -18,8 +18,8 @@ mono "$app/SynorexLauncher.exe" & dialog $!; result "a missing app file shows th
 
 touch "$app/index.html" && rm "$app/runtime/node.exe"
 current=$(mktemp -d) && printf '#!/bin/sh\ntouch "%s/ran"\n' "$current" > "$current/node.exe" && chmod +x "$current/node.exe"
-(cd "$current" && PATH="$PATH;" exec mono "$app/SynorexLauncher.exe") & dialog $! && [ ! -e "$current/ran" ]
-result "an empty PATH entry does not run the current folder's node.exe" $?
+(cd "$current" && PATH="$PATH;;\"\";" exec mono "$app/SynorexLauncher.exe") & dialog $! && [ ! -e "$current/ran" ]
+result "an empty or quoted empty PATH entry does not run the current folder's node.exe" $?
 
 echo "$passed passed, $failed failed"
 [ "$failed" = 0 ]
